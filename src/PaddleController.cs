@@ -314,8 +314,8 @@ public class PaddleController : MonoBehaviour
         }
         myScores.Push(score);
         myScores.Sort().Reverse();
-        // The high score is taken from the last element of the reordered list.
-        PlayerPrefs.SetInt("highscore", Boo.Lang.Runtime.RuntimeServices.UnboxInt32(myScores[myScores.length - 1]));
+        // The high score is the first element of the reordered list, the highest.
+        PlayerPrefs.SetInt("highscore", Boo.Lang.Runtime.RuntimeServices.UnboxInt32(myScores[0]));
         int counter = 0;
         foreach (int savedScore in myScores)
         {

@@ -5,7 +5,7 @@ public class WallController : UnityEngine.MonoBehaviour
     public UnityEngine.GameObject RightWall;
     public UnityEngine.GameObject TopWall;
     
-    public override void Start()
+    public virtual void Start()
     {
         // The whole setup runs only when LeftWall is assigned in the Inspector; otherwise no wall
         // is moved.
@@ -40,12 +40,12 @@ public class WallController : UnityEngine.MonoBehaviour
         }
     }
     
-    public override void Update()
+    public virtual void Update()
     {
 
     }
 
-    public override void Main()
+    public virtual void Main()
     {
     }
 }
