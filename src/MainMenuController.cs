@@ -55,6 +55,7 @@ public class MainMenuController : MonoBehaviour
     public virtual void LoadPlayer()
     {
         playerName = PlayerPrefs.GetString("PlayerName");
+        tempPlayerName = playerName;
     }
 
     public GUISkin theme;

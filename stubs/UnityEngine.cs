@@ -46,7 +46,7 @@ namespace UnityEngine
                 Component made = part is Transform ? copy.transform : copy.AddComponent(part.GetType());
                 foreach (FieldInfo field in part.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
                 {
-                    if (!field.IsNotSerialized)
+                    if (!field.Attributes.HasFlag(FieldAttributes.NotSerialized))
                     {
                         field.SetValue(made, field.GetValue(part));
                     }
