@@ -67,8 +67,9 @@ public static class Program
                         output.WriteLine("no collision: neither has a Rigidbody");
                         continue;
                     }
-                    first.SendMessage("OnCollisionEnter", Touch(first, second, first.transform.position));
-                    second.SendMessage("OnCollisionEnter", Touch(second, first, first.transform.position));
+                    Vector3 point = first.transform.position;
+                    first.SendMessage("OnCollisionEnter", Touch(first, second, point));
+                    second.SendMessage("OnCollisionEnter", Touch(second, first, point));
                     break;
                 case "look":
                     Engine.objects.ForEach(shown => output.WriteLine(Describe(shown)));

@@ -519,9 +519,10 @@ namespace UnityEngine
             live.ForEach(script => Call(script, "Update"));
             GUI.drawn.Clear();
             live.ForEach(script => Call(script, "OnGUI"));
+            Camera camera = Camera.main;
             foreach (GameObject shown in objects.Where(found => found.renderer != null).ToList())
             {
-                bool seen = Camera.main.Sees(shown.transform.position);
+                bool seen = camera.Sees(shown.transform.position);
                 if (shown.renderer.visible && !seen)
                 {
                     shown.SendMessage("OnBecameInvisible");

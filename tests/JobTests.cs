@@ -27,11 +27,6 @@ public class JobTests
         return output.ToString().Trim();
     }
 
-    private static GameObject Find(string name)
-    {
-        return GameObject.Find(name);
-    }
-
     [Fact]
     public void MenuStoresTheNameAndShowsItOnceStored()
     {
@@ -53,32 +48,32 @@ public class JobTests
     public void WallsMoveToTheCameraEdges()
     {
         Play(Start);
-        Assert.Equal(-6.667f, Find("LeftWall").transform.position.x, 3);
-        Assert.Equal(6.667f, Find("RightWall").transform.position.x, 3);
-        Assert.Equal(5f, Find("TopWall").transform.position.y, 3);
+        Assert.Equal(-6.667f, GameObject.Find("LeftWall").transform.position.x, 3);
+        Assert.Equal(6.667f, GameObject.Find("RightWall").transform.position.x, 3);
+        Assert.Equal(5f, GameObject.Find("TopWall").transform.position.y, 3);
     }
 
     [Fact]
     public void PaddleMovesAtPaddleSpeed()
     {
         Play(Start, "axis 1 0.1");
-        Assert.Equal(1f, Find("Paddle").transform.position.x, 3);
+        Assert.Equal(1f, GameObject.Find("Paddle").transform.position.x, 3);
     }
 
     [Fact]
     public void PaddleStaysInsideBothWalls()
     {
         Play(Start, "axis 1 5");
-        Assert.Equal(4.667f, Find("Paddle").transform.position.x, 3);
+        Assert.Equal(4.667f, GameObject.Find("Paddle").transform.position.x, 3);
         Play(Start, "axis -1 5");
-        Assert.Equal(-4.667f, Find("Paddle").transform.position.x, 3);
+        Assert.Equal(-4.667f, GameObject.Find("Paddle").transform.position.x, 3);
     }
 
     [Fact]
     public void BearingFollowsThePaddleUntilSpaceReleasesIt()
     {
         Play(Start, "axis 1 0.1", "key space");
-        Rigidbody bearing = Find("Bearing").GetComponent<Rigidbody>();
+        Rigidbody bearing = GameObject.Find("Bearing").GetComponent<Rigidbody>();
         Assert.Equal("(1.00, -3.25, 0.00)", bearing.position.ToString());
         Assert.False(bearing.isKinematic);
         Assert.Equal("(0.00, 300.00, 0.00)", bearing.velocity.ToString());
@@ -88,15 +83,15 @@ public class JobTests
     public void BrickDiesScoresAndDropsItsPowerUp()
     {
         Assert.EndsWith("001  3  1", Play(Start, "collide Bearing Brick1"));
-        Assert.Null(Find("Brick1"));
-        Assert.Equal("(-3.00, 3.00, 0.00)", Find("Health").transform.position.ToString());
+        Assert.Null(GameObject.Find("Brick1"));
+        Assert.Equal("(-3.00, 3.00, 0.00)", GameObject.Find("Health").transform.position.ToString());
     }
 
     [Fact]
     public void TwoPointBrickCracksThenDies()
     {
         Assert.Contains("Brick2 [Brick] at (0.00, 3.00, 0.00) material Cracked", Play(Start, "collide Bearing Brick2", "look", "collide Bearing Brick2"));
-        Assert.Null(Find("Brick2"));
+        Assert.Null(GameObject.Find("Brick2"));
     }
 
     [Fact]
@@ -104,7 +99,7 @@ public class JobTests
     {
         Assert.Contains("spin (0.00, 0.00, 70.00)", Play(Start, "collide Bearing Brick1", "wait 0.1", "look", "collide Health Paddle"));
         Assert.Equal(4, PaddleController.paddleLives);
-        Assert.Null(Find("Health"));
+        Assert.Null(GameObject.Find("Health"));
     }
 
     [Fact]
@@ -112,7 +107,7 @@ public class JobTests
     {
         Play(Start, "collide Bearing Brick1", "collide Health Bearing");
         Assert.Equal(3, PaddleController.paddleLives);
-        Assert.NotNull(Find("Health"));
+        Assert.NotNull(GameObject.Find("Health"));
     }
 
     [Fact]
@@ -120,7 +115,7 @@ public class JobTests
     {
         Play(Start, Lose);
         Assert.Equal(2, PaddleController.paddleLives);
-        Assert.True(Find("Bearing").GetComponent<Rigidbody>().isKinematic);
+        Assert.True(GameObject.Find("Bearing").GetComponent<Rigidbody>().isKinematic);
     }
 
     [Fact]
@@ -136,7 +131,7 @@ public class JobTests
     public void BearingTakesItsSecondMaterialAboveTheBrownBricks()
     {
         Assert.Contains("material Steel", Play(Start, "key space", "look", "move Bearing 0 3"));
-        Assert.Equal("Bronze", Find("Bearing").renderer.material.name);
+        Assert.Equal("Bronze", GameObject.Find("Bearing").renderer.material.name);
     }
 
     [Fact]
@@ -175,8 +170,8 @@ public class JobTests
     {
         const string Strike = "key space\nmove Bearing 0.5 -3.5\ncollide Bearing Paddle";
         Play(Start, Strike);
-        Assert.Equal(0f, Find("Bearing").GetComponent<Rigidbody>().velocity.x);
+        Assert.Equal(0f, GameObject.Find("Bearing").GetComponent<Rigidbody>().velocity.x);
         Play(Start, Clear, "wait 5.1", Strike);
-        Assert.Equal(150f, Find("Bearing").GetComponent<Rigidbody>().velocity.x, 3);
+        Assert.Equal(150f, GameObject.Find("Bearing").GetComponent<Rigidbody>().velocity.x, 3);
     }
 }
