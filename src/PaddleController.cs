@@ -48,6 +48,8 @@ public class PaddleController : MonoBehaviour
 
     private int count;
 
+    private bool scoreSaved;
+
     [NonSerialized]
     public static bool gameOver;
 
@@ -304,6 +306,10 @@ public class PaddleController : MonoBehaviour
 
     public virtual void SaveScore()
     {
+        // Update calls this on every frame of a game's end, so the score goes into the table once.
+        if (scoreSaved)
+            return;
+        scoreSaved = true;
         // This reads slots score0 to score4 (a missing key reads as 0) and appends the current
         // score. After sorting and reversing, all six values are written back to score0 to score5.
         Array myScores = new Array();

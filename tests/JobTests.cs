@@ -163,6 +163,7 @@ public class JobTests
         PlayerPrefs.SetInt("score1", 3);
         Assert.StartsWith(Menu + "5", Play(Start, "collide Bearing Brick1", "key escape", "wait 5.1").Split('\n')[^1]);
         Assert.Equal(1, PlayerPrefs.GetInt("score2"));
+        Assert.Equal(0, PlayerPrefs.GetInt("score3"));
     }
 
     [Fact]
