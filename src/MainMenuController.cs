@@ -40,6 +40,8 @@ public class MainMenuController : MonoBehaviour
         if (GUI.Button(new Rect(positionX - 65, positionY - 15, 100, 100), "START"))
         {
             PlayerPrefs.SetString("PlayerName", tempPlayerName);
+            // A new game starts from 0, not from the score a past game carried between levels.
+            PlayerPrefs.SetInt("LevelScore", 0);
             // Scene 1 is the first level; this menu is scene 0.
             Application.LoadLevel(1);
         }

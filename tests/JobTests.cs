@@ -147,6 +147,7 @@ public class JobTests
         Assert.Contains("LEVEL 1 COMPLETE\n004  3  2\n004  3  2", output);
         Assert.Contains("LEVEL 2 COMPLETE", output);
         Assert.StartsWith(Menu + "8", output.Split('\n')[^1]);
+        Assert.EndsWith("000  3  1", Play("click START"));
     }
 
     [Fact]
