@@ -104,8 +104,9 @@ public class PaddleController : MonoBehaviour
         // An Array of width+1 empty elements joined by "0" gives width zeros, e.g. width 2 gives
         // "00".
         string pad = new Array(1 + width).join(str);
-        // The padded number is split, and the pieces are concatenated back into result below.
-        string[] withoutPad = Boo.Lang.Runtime.RuntimeServices.op_Addition(pad, number).Split(new char[] { (char)(-Extensions.get_length(pad)) });
+        // The padded number keeps its last width digits, or all the digits of a longer number.
+        string padded = Boo.Lang.Runtime.RuntimeServices.op_Addition(pad, number);
+        string[] withoutPad = new string[] { padded.Substring(Math.Min(Extensions.get_length(padded) - Extensions.get_length(pad), Extensions.get_length(pad))) };
         string result = null;
 
         for (int i = 0; i < Extensions.get_length(withoutPad); i++)

@@ -82,7 +82,7 @@ public class JobTests
     [Fact]
     public void BrickDiesScoresAndDropsItsPowerUp()
     {
-        Assert.EndsWith("001  3  1", Play(Start, "collide Bearing Brick1"));
+        Assert.EndsWith("01  3  1", Play(Start, "collide Bearing Brick1"));
         Assert.Null(GameObject.Find("Brick1"));
         Assert.Equal("(-3.00, 3.00, 0.00)", GameObject.Find("Health").transform.position.ToString());
     }
@@ -137,17 +137,17 @@ public class JobTests
     [Fact]
     public void ScoreboardShowsScoreLivesAndLevel()
     {
-        Assert.EndsWith("001  2  1", Play(Start, "collide Bearing Brick1", Lose));
+        Assert.EndsWith("01  2  1", Play(Start, "collide Bearing Brick1", Lose));
     }
 
     [Fact]
     public void LevelCompleteCarriesTheScoreToSceneTwoThenReturnsToTheMenu()
     {
         string output = Play(Start, Clear, "wait 5.1", "key space", Clear, "wait 5.1");
-        Assert.Contains("LEVEL 1 COMPLETE\n004  3  2\n004  3  2", output);
+        Assert.Contains("LEVEL 1 COMPLETE\n04  3  2\n04  3  2", output);
         Assert.Contains("LEVEL 2 COMPLETE", output);
         Assert.StartsWith(Menu + "8", output.Split('\n')[^1]);
-        Assert.EndsWith("000  3  1", Play("click START"));
+        Assert.EndsWith("00  3  1", Play("click START"));
     }
 
     [Fact]

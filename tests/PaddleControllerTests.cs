@@ -15,7 +15,7 @@ public class PaddleControllerTests
     public void ZeroFillPutsWidthZerosBeforeTheNumber()
     {
         PaddleController paddle = new PaddleController();
-        Assert.Equal("007", paddle.zeroFill(7, 2));
+        Assert.Equal("07", paddle.zeroFill(7, 2));
         Assert.Equal("3", paddle.zeroFill(3, 0));
     }
 
