@@ -12,7 +12,7 @@ public class PaddleControllerTests
     }
 
     [Fact]
-    public void ZeroFillPutsWidthZerosBeforeTheNumber()
+    public void ZeroFillPadsTheNumberToWidthDigits()
     {
         PaddleController paddle = new PaddleController();
         Assert.Equal("07", paddle.zeroFill(7, 2));
