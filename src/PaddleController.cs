@@ -106,7 +106,7 @@ public class PaddleController : MonoBehaviour
         string pad = new Array(1 + width).join(str);
         // The padded number keeps its last width digits, or all the digits of a longer number.
         string padded = Boo.Lang.Runtime.RuntimeServices.op_Addition(pad, number);
-        string[] withoutPad = new string[] { padded.Substring(Math.Min(Extensions.get_length(padded) - Extensions.get_length(pad), Extensions.get_length(pad))) };
+        string[] withoutPad = new string[] { padded.Substring(Math.Min(Extensions.get_length(padded) - width, width)) };
         string result = null;
 
         for (int i = 0; i < Extensions.get_length(withoutPad); i++)
