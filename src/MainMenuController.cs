@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
 
 [Serializable]
@@ -35,7 +34,7 @@ public class MainMenuController : MonoBehaviour
         }
         else
         {
-            GUI.Label(new Rect(positionX - 300, positionY - 60, 2000, 100), Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(playerName, ": Last High Score was "), PlayerPrefs.GetInt("highscore")));
+            GUI.Label(new Rect(positionX - 300, positionY - 60, 2000, 100), playerName + ": Last High Score was " + PlayerPrefs.GetInt("highscore"));
         }
         if (GUI.Button(new Rect(positionX - 65, positionY - 15, 100, 100), "START"))
         {

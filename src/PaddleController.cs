@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
 
 [Serializable]
@@ -105,13 +104,13 @@ public class PaddleController : MonoBehaviour
         // "00".
         string pad = new Array(1 + width).join(str);
         // The padded number keeps its last width digits, or all the digits of a longer number.
-        string padded = Boo.Lang.Runtime.RuntimeServices.op_Addition(pad, number);
-        string[] withoutPad = new string[] { padded.Substring(Math.Min(Extensions.get_length(padded) - width, width)) };
+        string padded = pad + number;
+        string[] withoutPad = new string[] { padded.Substring(Math.Min(padded.Length - width, width)) };
         string result = null;
 
-        for (int i = 0; i < Extensions.get_length(withoutPad); i++)
+        for (int i = 0; i < withoutPad.Length; i++)
         {
-            result = Boo.Lang.Runtime.RuntimeServices.op_Addition(result, withoutPad[i]);
+            result = result + withoutPad[i];
         }
 
         return result;
@@ -250,7 +249,7 @@ public class PaddleController : MonoBehaviour
 
         if (gameWon == flagSet && !(gameOver))
         {
-            GUI.Label(new Rect(centerX - 320, topWallY + 50, 1500, 500), Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("LEVEL ", Application.loadedLevel), " COMPLETE"));
+            GUI.Label(new Rect(centerX - 320, topWallY + 50, 1500, 500), "LEVEL " + Application.loadedLevel + " COMPLETE");
         }
     }
     /// <summary>
@@ -317,17 +316,17 @@ public class PaddleController : MonoBehaviour
         int i = 0;
         for (; i < 5; i++)
         {
-            myScores[i] = PlayerPrefs.GetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition("score", i));
+            myScores[i] = PlayerPrefs.GetInt("score" + i);
         }
         myScores.Push(score);
         myScores.Sort().Reverse();
         // The high score is the first element of the reordered list, the highest.
-        PlayerPrefs.SetInt("highscore", Boo.Lang.Runtime.RuntimeServices.UnboxInt32(myScores[0]));
+        PlayerPrefs.SetInt("highscore", (int)myScores[0]);
         int counter = 0;
         foreach (int savedScore in myScores)
         {
             print(myScores[i]);
-            PlayerPrefs.SetInt(Boo.Lang.Runtime.RuntimeServices.op_Addition("score", counter), savedScore);
+            PlayerPrefs.SetInt("score" + counter, savedScore);
             counter++;
         }
     }

@@ -63,17 +63,4 @@ namespace UnityScript.Lang
             return items.GetEnumerator();
         }
     }
-
-    public static class Extensions
-    {
-        public static int get_length(string value)
-        {
-            return value.Length;
-        }
-
-        public static int get_length(System.Array value)
-        {
-            return value.Length;
-        }
-    }
 }
