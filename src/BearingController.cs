@@ -41,7 +41,6 @@ public class BearingController : MonoBehaviour
     /// </summary>
     public virtual void OnBecameInvisible()
     {
-        PaddleController p = ((PaddleController)(gameObject.GetComponent("PaddleController")));
         PaddleController.decrementLives();
         UnityEngine.Object.Destroy(gameObject);
     }

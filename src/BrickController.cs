@@ -54,7 +54,6 @@ public class BrickController : MonoBehaviour
     public virtual void Die()
     {
         UnityEngine.Object.Destroy(gameObject);
-        PaddleController p = ((PaddleController)(gameObject.GetComponent("PaddleController")));
         PaddleController.incrementScore();
         if (powerUpPrefabs.Length > 0)
         {

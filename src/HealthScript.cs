@@ -27,7 +27,6 @@ public class HealthScript : MonoBehaviour
         if (collision.gameObject.CompareTag("Paddle"))
         {
             UnityEngine.Object.Destroy(gameObject);
-            PaddleController p = ((PaddleController)(gameObject.GetComponent("PaddleController")));
             PaddleController.addLives();
         }
     }

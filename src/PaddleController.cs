@@ -90,7 +90,7 @@ public class PaddleController : MonoBehaviour
         if (paddleBearing != null)
         {
             //create a new ball and assign it to the ball object
-            attachedBearing = ((Rigidbody)(Instantiate(paddleBearing, transform.position + new Vector3(0, 0.75f), Quaternion.identity)));
+            attachedBearing = (Rigidbody)Instantiate(paddleBearing, transform.position + new Vector3(0, 0.75f), Quaternion.identity);
         }
     }
     /// <summary>
@@ -98,27 +98,16 @@ public class PaddleController : MonoBehaviour
     /// </summary>
     public virtual string zeroFill(int number, int width)
     {
-        string str = "0";
-
         // An Array of width+1 empty elements joined by "0" gives width zeros, e.g. width 2 gives
         // "00".
-        string pad = new Array(1 + width).join(str);
+        string pad = new Array(1 + width).join("0");
         // The padded number keeps its last width digits, or all the digits of a longer number.
         string padded = pad + number;
-        string[] withoutPad = new string[] { padded.Substring(Math.Min(padded.Length - width, width)) };
-        string result = null;
-
-        for (int i = 0; i < withoutPad.Length; i++)
-        {
-            result = result + withoutPad[i];
-        }
-
-        return result;
+        return padded.Substring(Math.Min(padded.Length - width, width));
     }
 
     public virtual void Update()
     {
-        bool flagSet = true;
         checkGameOver();
         checkLevelComplete();
         //Saves the current high score if the escape key is pressed.
@@ -129,9 +118,8 @@ public class PaddleController : MonoBehaviour
                 gameOver = true;
         }
 
-        int nextLevel;
         //If game is not over or won move the paddle
-        if (!(gameOver) && !(gameWon))
+        if (!gameOver && !gameWon)
         {
             //check to see if there is a ball in the scene 
             if (GameObject.FindWithTag("Bearing") == null)
@@ -143,16 +131,14 @@ public class PaddleController : MonoBehaviour
             // For example, with marginLeft -9 and width 2, the centre stays at -8 or more.
             if (transform.position.x - renderer.bounds.size.x / 2 < marginLeft)
             {
-                float clampedLeft = (marginLeft + renderer.bounds.size.x / 2);
                 Vector3 leftPosition = transform.position;
-                leftPosition.x = clampedLeft;
+                leftPosition.x = marginLeft + renderer.bounds.size.x / 2;
                 transform.position = leftPosition;
             }
             if (transform.position.x + renderer.bounds.size.x / 2 > marginRight)
             {
-                float clampedRight = (marginRight - renderer.bounds.size.x / 2);
                 Vector3 rightPosition = transform.position;
-                rightPosition.x = clampedRight;
+                rightPosition.x = marginRight - renderer.bounds.size.x / 2;
                 transform.position = rightPosition;
             }
             if (attachedBearing)
@@ -170,7 +156,7 @@ public class PaddleController : MonoBehaviour
             }
         }
         //If game is over save score and return to the main menu after 5 secs
-        if (gameOver == flagSet && !(gameWon))
+        if (gameOver && !gameWon)
         {
             SaveScore();
             // The timer is an instance field, so each freshly loaded scene starts counting from 0.
@@ -179,7 +165,7 @@ public class PaddleController : MonoBehaviour
                 Application.LoadLevel(0);
         }
         //If game is won save score and load the next level after 5 secs
-        if (gameWon == flagSet && !(gameOver))
+        if (gameWon && !gameOver)
         {
             //Save score to be used again next level
             PlayerPrefs.SetInt("LevelScore", score);
@@ -190,10 +176,7 @@ public class PaddleController : MonoBehaviour
             {
                 timer += UnityEngine.Time.deltaTime;
                 if (timer > 5)
-                {
-                    nextLevel = Application.loadedLevel + 1;
-                    Application.LoadLevel(nextLevel);
-                }
+                    Application.LoadLevel(Application.loadedLevel + 1);
             }
             else
             {
@@ -211,9 +194,8 @@ public class PaddleController : MonoBehaviour
         // right.
         if (Application.loadedLevel == 2)
         {
-            int i = 0;
             ContactPoint[] contacts = collision.contacts;
-            for (int contactCount = contacts.Length; i < contactCount; i++)
+            for (int i = 0; i < contacts.Length; i++)
             {
                 if (contacts[i].thisCollider == collider)
                 {
@@ -226,13 +208,12 @@ public class PaddleController : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        bool flagSet = true;
         GUI.skin = scoreboardSkin;
         float centerX = Camera.main.WorldToScreenPoint(new Vector3(0, 0, 0)).x;
         // Labels are positioned from the top wall, so a "TopWall" object must exist in every level
         // scene.
         float topWallY = GameObject.FindGameObjectWithTag("TopWall").transform.position.y;
-        if (!(gameOver) && !(gameWon))
+        if (!gameOver && !gameWon)
         {
             //Score Label 
             GUI.Label(new Rect(centerX - 170, topWallY + 50, 200, 100), zeroFill(score, 2));
@@ -242,12 +223,12 @@ public class PaddleController : MonoBehaviour
             GUI.Label(new Rect(centerX + 170, topWallY + 50, 200, 100), zeroFill(Application.loadedLevel, 0));
         }
 
-        if (gameOver == flagSet && !(gameWon))
+        if (gameOver && !gameWon)
         {
             GUI.Label(new Rect(centerX - 210, topWallY + 50, 500, 100), "GAME OVER");
         }
 
-        if (gameWon == flagSet && !(gameOver))
+        if (gameWon && !gameOver)
         {
             GUI.Label(new Rect(centerX - 320, topWallY + 50, 1500, 500), "LEVEL " + Application.loadedLevel + " COMPLETE");
         }
