@@ -10,9 +10,6 @@ public class BearingController : MonoBehaviour
 
     public Material[] materials;
 
-    public BearingController()
-    {
-    }
     public virtual void Start()
     {
         renderer.material = materials[0];

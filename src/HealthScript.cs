@@ -5,9 +5,6 @@ using UnityEngine;
 public class HealthScript : MonoBehaviour
 {
 
-    public HealthScript()
-    {
-    }
     public virtual void Start()
     {
     }

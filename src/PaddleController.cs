@@ -5,9 +5,6 @@ using Array = UnityScript.Lang.Array;
 [Serializable]
 public class PaddleController : MonoBehaviour
 {
-    public PaddleController()
-    {
-    }
     /// <summary>
     /// Lives, score and the game state are static, so bricks, bearings and pickups reach them
     /// through the static methods. Start resets them for each level.
@@ -276,9 +273,9 @@ public class PaddleController : MonoBehaviour
 
     public static void checkLevelComplete()
     {
-        // A level is won once no "Brick"-tagged objects remain; an array length is never negative.
+        // A level is won once no "Brick"-tagged objects remain.
         GameObject[] bricks = GameObject.FindGameObjectsWithTag("Brick");
-        if (bricks.Length < 0 || bricks.Length == 0)
+        if (bricks.Length == 0)
         {
             gameWon = true;
             gameOver = false;
