@@ -106,14 +106,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// By the script's type name; null when absent.
-        /// </summary>
-        public Component GetComponent(string type)
-        {
-            return components.FirstOrDefault(part => part.GetType().Name == type);
-        }
-
-        /// <summary>
         /// Calls the method of that name on every component that has one.
         /// </summary>
         public void SendMessage(string methodName, object value = null)
