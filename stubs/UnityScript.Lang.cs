@@ -30,8 +30,6 @@ namespace UnityScript.Lang
             }
         }
 
-        public int length => items.Count;
-
         /// <summary>
         /// An empty element joins as "".
         /// </summary>
